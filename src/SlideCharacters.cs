@@ -127,7 +127,7 @@ public class SlideCharacters : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Counts only locked items whose unlock type is quarantine. Locked items with any other unlock
+	/// Counts only locked items whose unlock type is randomSystem. Locked items with any other unlock
 	/// type are ignored.
 	/// </summary>
 	public int getCountLockedChars()
@@ -137,7 +137,7 @@ public class SlideCharacters : MonoBehaviour {
 		{
 			if(items[i].unlock == false)
 			{
-				if(items[i].howUnlock == SlideCharacterItem.unlockType.quarantine)
+				if(items[i].howUnlock == SlideCharacterItem.unlockType.randomSystem)
 				{
 					ln++;
 				}

@@ -545,7 +545,7 @@ public class SlideMenuManager : MonoBehaviour {
 			childBtnSelect.SetActive(true);		
 		} else 
 		{
-			if (item.howUnlock == SlideCharacterItem.unlockType.quarantine) 
+			if (item.howUnlock == SlideCharacterItem.unlockType.randomSystem) 
 			{
 				childBtnLock.SetActive(true);
 			}

@@ -266,7 +266,7 @@ public class StatsManager : MonoBehaviour {
 
 
 	// Para la utilización de logBanners con datos de la aplicación
-	public void ShowLogBanner(int id){
+	public void ShowLogBanner(int id = 0){
 
 		// id must be below logCount; only ids 0 and 1 get text and icon, others slide in with
 		// their previous content.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using VertExmotion;
 using UnityStandardAssets.ImageEffects;
 
 /// <summary>
@@ -473,7 +472,7 @@ public class VisualEffectsManager : MonoBehaviour {
 		StartCoroutine (showTextureRoutine (_color, _duration));
 	}
 
-	public void RestoreRegularTexture(float time){
+	public void RestoreRegularTexture(float time = 0f){
 		if (isShowingRegTex == true) {
 			StartCoroutine (restoreTextMeshInTime (time));
 		}

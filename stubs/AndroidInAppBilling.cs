@@ -1,0 +1,35 @@
+// Stands in for the ANDROID_InAppBilling native plug-in: a plain stand-in, not rebuilt. It answers
+// unpaid: as the native side does, it reports by a message to the InAppManager object, and the
+// purchase arrives as cancelled. Only a test's own ApproveNextPurchase() lets one through.
+using UnityEngine;
+
+public static class ANDROID_InAppBilling
+{
+	public static string tag;
+	// The object the native side sends its results to.
+	public static string listenerObjectName = "InAppManager";
+	public static string lastPurchase;
+	static bool approveNext;
+
+	public static void init()
+	{
+		Debug.Log("InAppBilling: init");
+	}
+
+	// Called by a test only.
+	public static void ApproveNextPurchase()
+	{
+		approveNext = true;
+	}
+
+	public static void purchase(string productId)
+	{
+		lastPurchase = productId;
+		string handler = approveNext ? "TransactionPurchased" : "TransactionCancelled";
+		approveNext = false;
+		Debug.Log("InAppBilling: " + productId + " -> " + handler);
+		GameObject listener = GameObject.Find(listenerObjectName);
+		if (listener != null)
+			listener.SendMessage(handler, productId);
+	}
+}
