@@ -32,6 +32,11 @@ namespace UnityEngine
 			Application.targetFrameRate = -1;
 			Screen.width = 720; Screen.height = 1280; Screen.dpi = 320;
 			GUI.draws.Clear();
+			// The plug-in stand-ins' handlers and singletons belong to the scenes that are gone.
+			foreach (Type t in typeof(EngineHost).Assembly.GetTypes())
+				if (t.Namespace != "UnityEngine" && !t.ContainsGenericParameters)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+						if (!f.IsLiteral && !f.IsInitOnly && (typeof(Delegate).IsAssignableFrom(f.FieldType) || f.FieldType == t)) f.SetValue(null, null);
 		}
 
 		public static void RegisterScene(int index, Action build) { scenes[index] = build; }
