@@ -1377,7 +1377,7 @@ public class GameController : MonoBehaviour
 				
 				// The multi slicer runs about 10 real seconds. Its last 3 seconds blink the extra
 				// lines.
-				StartCoroutine(restoreMultislicer(10f));
+				StartCoroutine(_restoreMultislicer = restoreMultislicer(10f));
 				
 				StartCoroutine(slowDown(0.7f, 0.8f));
 			}
@@ -1672,7 +1672,7 @@ public class GameController : MonoBehaviour
 		_tempPefectCutsCounter *= 0;
 		_tempPowerCutsCounter *= 0;
 
-		restoreCuttersPosition();
+		StartCoroutine(restoreCuttersPosition());
 		
 		GameManager.instance.livesManager.setLive(lives);
 
@@ -1696,7 +1696,7 @@ public class GameController : MonoBehaviour
 		
 		//restore multislicer
 		if(multiSlicer){
-			StopCoroutine(restoreMultislicer(0f));
+			StopCoroutine(_restoreMultislicer);
 			multiSlicer = false;
 			GameManager.instance.UI_Line1.SetActive(false);
 			GameManager.instance.UI_Line2.SetActive(false);
@@ -1869,6 +1869,7 @@ public class GameController : MonoBehaviour
 		}
 	}
 
+	IEnumerator _restoreMultislicer;
 	private IEnumerator restoreMultislicer(float _time)
 	{
 		// Waits _time-2 real seconds, then blinks the extra lines 20 × 0.15s = 3s. With 10, that

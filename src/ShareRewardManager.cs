@@ -62,6 +62,7 @@ public class ShareRewardManager : MonoBehaviour {
 	void Awake() {
 		// Subscribed in Awake so the button works even before the delayed setup in Start has run.
 		sharebtn.GetComponent<buttonActionNonUI>().OnPressButtonEvent += sharebtnPressed;
+		AndroidSocialGate.OnShareIntentCallback += HandleOnSharePostResultANDROID;
 	}
 
 

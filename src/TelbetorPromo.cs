@@ -24,14 +24,17 @@ public class TelbetorPromo
 
 	public static void FetchTelbetorSquare()
 	{
+		telbetor.crosspromo.Promotion.FetchSquare(GameManager.instance.squareTelbetorReady);
 	}
 
 	public static void ShowTelbetorSquare(float positionX, float positionY)
 	{
+		telbetor.crosspromo.Promotion.ShowSquare(positionX, positionY);
 	}
 
 
 	public static void RemoveTelbetorSquare()
 	{
+		telbetor.crosspromo.Promotion.RemoveSquare();
 	}
 }

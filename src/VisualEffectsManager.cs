@@ -45,6 +45,7 @@ public class VisualEffectsManager : MonoBehaviour {
 
 		GameObject cam = GameObject.FindGameObjectWithTag ("EffectsCamera");
 		_blur = cam.GetComponent<Blur> ();
+		_fastBlur = cam.GetComponent<BlurOptimized> ();
 		initShockwaves ();
 		if (!GameManager.instance.isRetina) {
 			Debug.Log (Screen.width);
