@@ -62,7 +62,6 @@ public class ShareRewardManager : MonoBehaviour {
 	void Awake() {
 		// Subscribed in Awake so the button works even before the delayed setup in Start has run.
 		sharebtn.GetComponent<buttonActionNonUI>().OnPressButtonEvent += sharebtnPressed;
-		AndroidSocialGate.OnShareIntentCallback += HandleOnSharePostResultANDROID;
 	}
 
 
@@ -145,6 +144,7 @@ public class ShareRewardManager : MonoBehaviour {
 
 		sharebtn.SetActive (false);
 		GameManager.instance.statsManager.HideStatsMenu();
+		AndroidSocialGate.OnShareIntentCallback += HandleOnSharePostResultANDROID;
 		StartCoroutine (PostFBScreenshotAndroid());
 	}
 
@@ -213,6 +213,7 @@ public class ShareRewardManager : MonoBehaviour {
 	/// again.
 	/// </summary>
 	void HandleOnSharePostResultANDROID (bool result, string param){
+		AndroidSocialGate.OnShareIntentCallback -= HandleOnSharePostResultANDROID;
 
 		if (result) {
 			StartCoroutine(completeRewardProccess());

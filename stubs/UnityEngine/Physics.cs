@@ -71,7 +71,7 @@ namespace UnityEngine
 			{
 				Rigidbody2D rb = g.GetComponent<Rigidbody2D>();
 				if (rb == null || rb.destroyed) continue;
-				if (rb.isKinematic) { rb.pendingForce = Vector2.zero; rb.pendingTorque = 0f; }
+				if (rb.isKinematic) { rb.pendingForce = Vector2.zero; rb.pendingTorque = 0f; rb.velocity = Vector2.zero; continue; }
 				else
 				{
 					float m = rb.mass > 0f ? rb.mass : 1f;
@@ -82,9 +82,9 @@ namespace UnityEngine
 				Vector3 p = g.transform.position;
 				Vector2 v = rb.velocity;
 				Vector3 nx = new Vector3(p.x + v.x * dt, p.y, p.z);
-				if (!rb.isKinematic && walls.Any(w => w.OverlapPoint(nx) && !w.OverlapPoint(p))) { nx.x = p.x; v.x = 0; }
+				if (walls.Any(w => w.OverlapPoint(nx) && !w.OverlapPoint(p))) { nx.x = p.x; v.x = 0; }
 				Vector3 ny = new Vector3(nx.x, p.y + v.y * dt, p.z);
-				if (!rb.isKinematic && walls.Any(w => w.OverlapPoint(ny) && !w.OverlapPoint(nx))) { ny.y = p.y; v.y = 0; }
+				if (walls.Any(w => w.OverlapPoint(ny) && !w.OverlapPoint(nx))) { ny.y = p.y; v.y = 0; }
 				rb.velocity = v;
 				g.transform.position = ny;
 				if (rb.angularVelocity != 0f)
