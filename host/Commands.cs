@@ -146,7 +146,7 @@ public class Player
 		o.AppendLine(string.Format("state {0}{1}  score {2}  record {3}  coins {4}", gm.GameState, gm.gameController.tutorial ? " (tutorial)" : "",
 			gm.scoreManager.getScore(), gm.statsManager.loadlRecord(), gm.currencyManager.getCoins()));
 		o.AppendLine(string.Format("sound {0}  language {1}  character {2}{3}", gm.soundManager.isMute ? "off" : "on",
-			SmartLocalization.LanguageManager.Instance.CurrentlyLoadedCulture.languageCode, gm.slideChars._activeCharacterID, gm.gameController.mixFrutal ? " (mix)" : ""));
+			SmartLocalization.LanguageManager.Instance.CurrentlyLoadedCulture.languageCode, gm.slideChars.getActiveCharacterID(), gm.gameController.mixFrutal ? " (mix)" : ""));
 		List<GameObject> scene = EngineHost.SceneObjects.Where(g => g.activeInHierarchy).ToList();
 		o.AppendLine("screens: " + string.Join(", ", Screens.Where(n => scene.Any(g => g.name == n))));
 		o.AppendLine("buttons: " + string.Join(", ", scene.Where(g => (g.GetComponent<buttonActionNonUI>() != null || g.name == "ButtonAction")

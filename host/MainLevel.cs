@@ -195,8 +195,8 @@ public static class MainLevel
 		GameObject gateBtn = Button("GateBtn", machine, 0, -4.2f, 1.4f, 0.8f);
 		GameObject closeBtn = Button("CloseBtn", machine, -1.6f, -4.2f, 1.2f, 0.8f);
 		GameObject machineShare = Button("GiftShareBtn", machine, 2.3f, 4.5f);
-		GameObject papers = Particles("GiftPapers", machine);
-		GameObject smoke = Particles("GiftSmoke", machine);
+		GameObject papers = Off(Particles("GiftPapers", machine));
+		GameObject smoke = Off(Particles("GiftSmoke", machine));
 		TextMesh caption = Text("CaptionTitle", machine, 0, 3.2f, "Gift Machine");
 		TextMesh description = Text("CaptionDescription", machine, 0, -1.5f, "", 30);
 
