@@ -32,12 +32,19 @@ namespace UnityEngine
 			Application.targetFrameRate = -1;
 			Screen.width = 720; Screen.height = 1280; Screen.dpi = 320;
 			GUI.draws.Clear();
-			// The plug-in stand-ins' handlers and singletons belong to the scenes that are gone.
-			foreach (Type t in typeof(EngineHost).Assembly.GetTypes())
-				if (t.Namespace != "UnityEngine" && !t.ContainsGenericParameters)
-					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-						if (!f.IsLiteral && !f.IsInitOnly && (typeof(Delegate).IsAssignableFrom(f.FieldType) || f.FieldType == t)) f.SetValue(null, null);
+			// The plug-in stand-ins start afresh: their first values back, no handlers, no singletons.
+			if (pluginStatics == null)
+			{
+				pluginStatics = new Dictionary<FieldInfo, object>();
+				foreach (Type t in typeof(EngineHost).Assembly.GetTypes())
+					if (t.Namespace != "UnityEngine" && !t.ContainsGenericParameters)
+						foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+							if (!f.IsLiteral && !f.IsInitOnly)
+								pluginStatics[f] = typeof(Delegate).IsAssignableFrom(f.FieldType) || f.FieldType == t ? null : f.GetValue(null);
+			}
+			foreach (var kv in pluginStatics) kv.Key.SetValue(null, kv.Value);
 		}
+		static Dictionary<FieldInfo, object> pluginStatics;
 
 		public static void RegisterScene(int index, Action build) { scenes[index] = build; }
 		public static void RegisterResource(string path, Object asset) { resources[path] = asset; }
