@@ -1,4 +1,3 @@
-using System.IO;
 using Heyzap;
 using telbetor.crosspromo;
 using UnityEngine;
@@ -6,15 +5,6 @@ using Xunit;
 
 public class AdsTests
 {
-	/// <summary>A returning player (tutorial played), at the main menu.</summary>
-	static TestGame Returning()
-	{
-		var t = new TestGame();
-		File.WriteAllText(t.Prefs, "ft\t1\n");
-		t.Boot(3).Run("wait 3");
-		return t;
-	}
-
 	/// <summary>Plays a game without cutting, up to the stats screen with its buttons in; home first if asked.</summary>
 	static void GameOver(TestGame t, bool home = true)
 	{
@@ -27,7 +17,7 @@ public class AdsTests
 	[Fact]
 	public void ACompleteRewardedVideoPays20Coins()
 	{
-		using (var t = Returning())
+		using (var t = TestGame.Returning(3))
 		{
 			// The 5th game over shows the free gift, which comes first; the video offer waits for the 6th.
 			GameOver(t, false);
@@ -52,7 +42,7 @@ public class AdsTests
 	public void NoAdsUnpaidChangesNothingAndAnApprovedOneStopsTheBanner()
 	{
 		HZBannerAd.bannerShowing = false;
-		using (var t = Returning())
+		using (var t = TestGame.Returning(3))
 		{
 			t.Run("wait 2");
 			Assert.True(HZBannerAd.bannerShowing);
@@ -80,7 +70,7 @@ public class AdsTests
 	public void ThePromotionSquareShowsAtTheThirdGameOverAndHomeRemovesIt()
 	{
 		Promotion.squareShowing = false;
-		using (var t = Returning())
+		using (var t = TestGame.Returning(3))
 		{
 			GameOver(t, false);
 			GameOver(t);

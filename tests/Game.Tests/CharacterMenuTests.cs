@@ -1,15 +1,13 @@
 // The character menu (issue 9): browse with drags, select, unlock with coins, buy a gift, back to
 // the stats screen. Each test starts as a returning player (the tutorial marked as played).
-using System.IO;
 using Xunit;
 
 public class CharacterMenuTests
 {
-	static TestGame Returning(string prefs = "")
+	static TestGame Returning(params string[] prefs)
 	{
-		var t = new TestGame();
-		File.WriteAllText(t.Prefs, "ft\t1\n" + prefs);
-		t.Boot(3).Run("wait 3", "press CharactersBtn", "wait 1");
+		var t = TestGame.Returning(3, prefs);
+		t.Run("press CharactersBtn", "wait 1");
 		return t;
 	}
 
@@ -75,7 +73,7 @@ public class CharacterMenuTests
 	[Fact]
 	public void ClosingTheMenuOpenedFromStatsBringsBackTheStatsAndItsOffer()
 	{
-		using (var t = Returning("_gamesToGift\t4\n"))
+		using (var t = Returning("_gamesToGift\t4"))
 		{
 			t.Run("press ButtonAction", "press play", "wait 14");
 			Assert.Contains("UI_StatsMenu, UI_FreeGiftScreen", t.Show("screens:"));

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -6,15 +5,6 @@ using Xunit;
 
 public class GameOverTests
 {
-	/// <summary>A returning player (tutorial played) with these extra prefs lines, booted at the main menu.</summary>
-	static TestGame Returning(params string[] prefs)
-	{
-		var t = new TestGame();
-		File.WriteAllLines(t.Prefs, new[] { "ft\t1" }.Concat(prefs));
-		t.Boot(3).Run("wait 3");
-		return t;
-	}
-
 	/// <summary>Plays a run: taps while a shape crosses the cut line until `taps` taps, then misses the rest.</summary>
 	static void Play(TestGame t, int taps)
 	{
@@ -35,7 +25,7 @@ public class GameOverTests
 	[Fact]
 	public void ARecordIsStoredAndSubmittedAndALowerScoreKeepsItWithoutTheLabel()
 	{
-		using (var t = Returning())
+		using (var t = TestGame.Returning(3))
 		{
 			Play(t, 2);
 			int score = t.Game.scoreManager.getScore();
@@ -66,7 +56,7 @@ public class GameOverTests
 	[Fact]
 	public void LogBannersTellTheCoinsLeftOrReadyAndThatTheFreeGiftIsClose()
 	{
-		using (var t = Returning("_gamesToGift\t2", "r\t50"))
+		using (var t = TestGame.Returning(3, "_gamesToGift\t2", "r\t50"))
 		{
 			Play(t, 0);
 			Assert.Equal("log banner: 180 coins left", t.Run("show").Split('\n').Single(l => l.StartsWith("log banner")));
@@ -81,7 +71,7 @@ public class GameOverTests
 	[Fact]
 	public void EveryFifthGameTheFreeGiftShowsFirstAndItsButtonGivesTheCoins()
 	{
-		using (var t = Returning("_gamesToGift\t4"))
+		using (var t = TestGame.Returning(3, "_gamesToGift\t4"))
 		{
 			Play(t, 0);
 			Assert.Equal("screens: UI_Score, UI_Currency, UI_StatsMenu, UI_FreeGiftScreen", t.Show("screens:"));

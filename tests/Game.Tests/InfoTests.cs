@@ -5,15 +5,6 @@ using Xunit;
 
 public class InfoTests
 {
-	/// <summary>Boots a returning player (the tutorial marked played: "ft") on the main menu.</summary>
-	static TestGame Returning()
-	{
-		var t = new TestGame();
-		System.IO.File.WriteAllText(t.Prefs, "ft\t1\n");
-		t.Boot().Run("wait 3");
-		return t;
-	}
-
 	static bool[] Toggles(InfoManager im)
 	{
 		return new[] { im.englishBtn, im.frenchBtn, im.espanolhBtn, im.chinoBtn, im.portuguesBtn }
@@ -23,7 +14,7 @@ public class InfoTests
 	[Fact]
 	public void ALanguageChosenOnTheInfoScreenIsKeptAcrossARestart()
 	{
-		using (var t = Returning())
+		using (var t = TestGame.Returning(1))
 		{
 			t.Run("press GcBtn", "wait 2", "press FrenchButton");
 			Assert.Contains("InfoTitle \"À propos\"", t.Show("texts:"));
@@ -45,7 +36,7 @@ public class InfoTests
 	[Fact]
 	public void MuteIsKeptAcrossARestartAndSilencesTheEffects()
 	{
-		using (var t = Returning())
+		using (var t = TestGame.Returning(1))
 		{
 			Assert.Contains("sound on", t.Show("sound "));
 			t.Run("press MuteBtn");

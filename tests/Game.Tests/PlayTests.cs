@@ -9,11 +9,8 @@ public class PlayTests
 	/// <summary>A returning player ("ft": the tutorial was played) presses play and waits.</summary>
 	static TestGame Play(int seed, string wait = "wait 2.9")
 	{
-		var t = new TestGame();
-		EngineHost.PrefsFile = t.Prefs;
-		PlayerPrefs.SetInt("ft", 1);
-		PlayerPrefs.Save();
-		t.Boot(seed).Run("wait 3", "press play", wait);
+		var t = TestGame.Returning(seed);
+		t.Run("press play", wait);
 		return t;
 	}
 

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Reflection;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,9 +8,8 @@ public class ShareTests
 	/// <summary>A returning player's game cut by cut, shapes and the black box alike, until the black box ends it on a record.</summary>
 	static TestGame CutTheBlackBox()
 	{
-		var t = new TestGame();
-		File.WriteAllText(t.Prefs, "ft\t1\n");
-		t.Boot(3).Run("wait 3", "press play");
+		var t = TestGame.Returning(3);
+		t.Run("press play");
 		var shapes = (GameObject[])typeof(GameController).GetField("_spriteAux", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(t.Game.gameController);
 		for (int i = 0; i < 3000 && t.Game.GameState == GameManager.State.Running; i++)
 		{

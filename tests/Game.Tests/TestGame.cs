@@ -23,6 +23,15 @@ public sealed class TestGame : IDisposable
 		return this;
 	}
 
+	/// <summary>A returning player (the tutorial marked played: "ft"), with more prefs lines if given, booted at the main menu.</summary>
+	public static TestGame Returning(int seed, params string[] prefs)
+	{
+		var t = new TestGame();
+		File.WriteAllLines(t.Prefs, new[] { "ft\t1" }.Concat(prefs));
+		t.Boot(seed).Run("wait 3");
+		return t;
+	}
+
 	/// <summary>Runs the commands in order and returns their output, one line per printed line.</summary>
 	public string Run(params string[] commands)
 	{
