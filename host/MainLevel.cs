@@ -174,15 +174,17 @@ public static class MainLevel
 		TextMesh noAdsLabel = Text("InfoNoAds", infoScreen, 0, 4.4f, "", 24);
 
 		// The gift machine: boxes drop from y 6 onto the gate, which turns to let them fall onto the
-		// floor, in the trigger box.
+		// floor, in the trigger box. The walls reach up past the drop, so a box dropped against one
+		// slides down it; the gate is a cross, so it holds the boxes at every quarter turn.
 		GameObject machine = Obj("UI_RandomUnlockCharacter", root, 0, 0, "UI_RandomUnlockCharacter");
 		TextMesh machineName = Text("MachineName", machine, 0, 4.2f);
 		GameObject wallL = Sprite("L1", machine, -1.9f, 1.5f);
-		Box(wallL, 0.2f, 5f, false);
+		Box(wallL, 0.2f, 10f, false, 0, 1.5f);
 		GameObject wallR = Sprite("L2", machine, 1.9f, 1.5f);
-		Box(wallR, 0.2f, 5f, false);
+		Box(wallR, 0.2f, 10f, false, 0, 1.5f);
 		GameObject gate = Sprite("Gate", machine, 0, -0.5f);
 		Box(gate, 3.6f, 0.2f, false);
+		Box(gate, 0.2f, 3.6f, false);
 		GameObject trigger = Obj("TriggerBox", machine, 0, -2.5f);
 		Box(trigger, 3.6f, 1.2f, true);
 		Box(Sprite("MachineFloor", machine, 0, -3f), 3.6f, 0.2f, false);

@@ -615,6 +615,7 @@ public class GameManager : MonoBehaviour {
             Time.timeScale = 1;
 
         }
+        else Time.timeScale = _lastTimeScale;
 		GameState = State.Running;
 	}
 

@@ -306,6 +306,7 @@ public class VisualEffectsManager : MonoBehaviour {
 		}
 		isShowingBasicTex = true;
 		textureColor = _color;
+		setTexture ();
 		StartCoroutine (tintWithDuration (_duration));
 	}
 

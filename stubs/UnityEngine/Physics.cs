@@ -30,23 +30,29 @@ namespace UnityEngine
 			return ContainsLocal(local - offset);
 		}
 		internal abstract bool ContainsLocal(Vector2 p);
+		internal abstract Vector2[] Outline();
+		/// <summary>The outline's points in the world, as the walls test them.</summary>
+		internal IEnumerable<Vector2> WorldOutline() { return Outline().Select(q => (Vector2)transform.TransformPoint(q + offset)); }
 	}
 
 	public partial class BoxCollider2D : Collider2D
 	{
 		public Vector2 size { get; set; } = Vector2.one;
 		internal override bool ContainsLocal(Vector2 p) { return Mathf.Abs(p.x) <= size.x / 2f && Mathf.Abs(p.y) <= size.y / 2f; }
+		internal override Vector2[] Outline() { Vector2 h = size / 2f; return new[] { h, new Vector2(h.x, -h.y), -h, new Vector2(-h.x, h.y) }; }
 	}
 
 	public partial class CircleCollider2D : Collider2D
 	{
 		public float radius { get; set; } = 0.5f;
 		internal override bool ContainsLocal(Vector2 p) { return p.magnitude <= radius; }
+		internal override Vector2[] Outline() { return new[] { new Vector2(radius, 0), new Vector2(0, radius), new Vector2(-radius, 0), new Vector2(0, -radius) }; }
 	}
 
 	public partial class PolygonCollider2D : Collider2D
 	{
 		public Vector2[] points { get; set; } = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
+		internal override Vector2[] Outline() { return points; }
 		internal override bool ContainsLocal(Vector2 p)
 		{
 			bool inside = false;
@@ -79,20 +85,28 @@ namespace UnityEngine
 					rb.angularVelocity += rb.pendingTorque / m * dt * Mathf.Rad2Deg;
 					rb.pendingForce = Vector2.zero; rb.pendingTorque = 0f;
 				}
+				// A move is stopped when a point of the body's outline (or its centre, without a
+				// collider) would enter a wall that it is not in yet.
 				Vector3 p = g.transform.position;
 				Vector2 v = rb.velocity;
-				Vector3 nx = new Vector3(p.x + v.x * dt, p.y, p.z);
-				if (walls.Any(w => w.OverlapPoint(nx) && !w.OverlapPoint(p))) { nx.x = p.x; v.x = 0; }
-				Vector3 ny = new Vector3(nx.x, p.y + v.y * dt, p.z);
-				if (walls.Any(w => w.OverlapPoint(ny) && !w.OverlapPoint(nx))) { ny.y = p.y; v.y = 0; }
+				List<Vector2> outline = g.components.OfType<Collider2D>().Where(c => c.enabled && !c.isTrigger).SelectMany(c => c.WorldOutline()).ToList();
+				if (outline.Count == 0) outline.Add(p);
+				Vector2 dx = new Vector2(v.x * dt, 0), dy = new Vector2(0, v.y * dt);
+				if (Enters(walls, outline, dx)) { dx = Vector2.zero; v.x = 0; }
+				if (Enters(walls, outline.Select(q => q + dx), dy)) { dy = Vector2.zero; v.y = 0; }
 				rb.velocity = v;
-				g.transform.position = ny;
+				g.transform.position = p + (Vector3)(dx + dy);
 				if (rb.angularVelocity != 0f)
 				{
 					Vector3 e = g.transform.localEulerAngles;
 					g.transform.localEulerAngles = new Vector3(e.x, e.y, e.z + rb.angularVelocity * dt);
 				}
 			}
+		}
+
+		static bool Enters(List<Collider2D> walls, IEnumerable<Vector2> points, Vector2 move)
+		{
+			return points.Any(q => walls.Any(w => w.OverlapPoint(q + move) && !w.OverlapPoint(q)));
 		}
 	}
 }

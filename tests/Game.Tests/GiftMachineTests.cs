@@ -1,3 +1,4 @@
+using System.Reflection;
 using Xunit;
 
 public class GiftMachineTests
@@ -7,8 +8,8 @@ public class GiftMachineTests
 	{
 		using (var t = new TestGame().Boot(3))
 		{
-			// A returning player (the first boot marks the tutorial as played) with the cost in coins.
-			t.Game.currencyManager.addCoinsToInventory(180);
+			// A returning player (the first boot marks the tutorial as played) with twice the cost in coins.
+			t.Game.currencyManager.addCoinsToInventory(360);
 			t.Run("quit");
 			t.Boot(3).Run("wait 4");
 			var ru = t.Game.randomUnlockManager;
@@ -24,7 +25,7 @@ public class GiftMachineTests
 			Assert.Contains("GateBtn", t.Show("buttons:"));
 
 			t.Run("press GateBtn", "wait 7");
-			Assert.Equal(0, t.Game.currencyManager.getCoins());
+			Assert.Equal(180, t.Game.currencyManager.getCoins());
 			Assert.Equal(90f, ru.gate.transform.localEulerAngles.z, 1);
 			int id = t.Game.slideChars.getActiveCharacterID();
 			Assert.True(t.Game.slideChars.getItemInfo(id).unlock);
@@ -40,8 +41,15 @@ public class GiftMachineTests
 			t.Run("press CloseBtn", "wait 2");
 			Assert.Contains("UI_MainMenu", t.Show("screens:"));
 			Assert.DoesNotContain("UI_RandomUnlockCharacter", t.Show("screens:"));
-			Assert.DoesNotContain("NewObjectBtn", t.Show("buttons:"));
 			Assert.StartsWith("Item" + id + "(", t.Game.gameController.sprite.name);
+
+			// The gate, now a quarter turn round, holds the next pull's boxes until it turns again.
+			t.Run("press NewObjectBtn", "wait 2.6");
+			var gifts = (UnityEngine.GameObject[])typeof(RandomUnlockCharacterManager).GetField("_gifts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ru);
+			Assert.All(gifts, g => Assert.True(g.transform.position.y > -0.5f));
+			t.Run("press GateBtn", "wait 7", "press CloseBtn", "wait 2");
+			Assert.Equal(locked - 2, t.Game.slideChars.getCountLockedChars());
+			Assert.DoesNotContain("NewObjectBtn", t.Show("buttons:"));
 		}
 	}
 }

@@ -207,6 +207,19 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void ResumingDuringTheSlowMotionCountdownRunsOnSlowed()
+	{
+		using (TestGame t = Play(21))
+		{
+			Cuts(t, 4);
+			Assert.True(Cut(t, 0.8f, -1f, "slowmoBox"));
+			t.Run("wait 0.75", "key Space", "press ResumeBtn", "wait 1.6");
+			Assert.Equal(GameManager.State.Running, t.Game.GameState);
+			Assert.Equal(0.6f, Time.timeScale);
+		}
+	}
+
+	[Fact]
 	public void AMultiSlicerBoxCutsAlongTwoMoreLinesForAWhile()
 	{
 		using (TestGame t = Play(2))

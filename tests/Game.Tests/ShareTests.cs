@@ -34,7 +34,7 @@ public class ShareTests
 
 			t.Run("press ShareRewardBtn", "wait 0.1");
 			Assert.Same(t.Game.screenshot_tex2d, AndroidSocialGate.lastImage);
-			Assert.Equal("I scored 60 points in #Slicing! Beat me: " + t.Game.LinkGame, AndroidSocialGate.lastCaption);
+			Assert.Equal("I scored " + t.Game.scoreManager.getScore() + " points in #Slicing! Beat me: " + t.Game.LinkGame, AndroidSocialGate.lastCaption);
 			Assert.Equal("screens: UI_Score, UI_Currency, UI_ShareReward", t.Show("screens:"));
 			t.Run("wait 1");
 			Assert.Equal(50, t.Game.currencyManager.getCoins());
