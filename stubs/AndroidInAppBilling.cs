@@ -6,8 +6,6 @@ using UnityEngine;
 public static class ANDROID_InAppBilling
 {
 	public static string tag;
-	// The object the native side sends its results to.
-	public static string listenerObjectName = "InAppManager";
 	public static string lastPurchase;
 	static bool approveNext;
 
@@ -28,7 +26,7 @@ public static class ANDROID_InAppBilling
 		string handler = approveNext ? "TransactionPurchased" : "TransactionCancelled";
 		approveNext = false;
 		Debug.Log("InAppBilling: " + productId + " -> " + handler);
-		GameObject listener = GameObject.Find(listenerObjectName);
+		GameObject listener = GameObject.Find("InAppManager");
 		if (listener != null)
 			listener.SendMessage(handler, productId);
 	}

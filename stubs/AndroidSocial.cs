@@ -10,17 +10,14 @@ public static class AndroidSocialGate
 
 	// Set by a test only.
 	public static bool shareSucceeds = true;
-	public static int shares;
-	public static string lastCaption, lastMessage, lastFilter;
+	public static string lastCaption, lastMessage;
 	public static Texture2D lastImage;
 
 	public static void StartShareIntent(string caption, string message, Texture2D texture, string packageNamePattern)
 	{
-		shares++;
 		lastCaption = caption;
 		lastMessage = message;
 		lastImage = texture;
-		lastFilter = packageNamePattern;
 		Debug.Log("Share: " + caption + " | " + message);
 		if (OnShareIntentCallback != null)
 			OnShareIntentCallback(shareSucceeds, string.Empty);
@@ -29,11 +26,10 @@ public static class AndroidSocialGate
 
 public static class AndroidMessage
 {
-	public static string lastTitle, lastMessage;
+	public static string lastMessage;
 
 	public static void Create(string title, string message)
 	{
-		lastTitle = title;
 		lastMessage = message;
 		Debug.Log("Message: " + title + " | " + message);
 	}

@@ -1,6 +1,5 @@
 // Stands in for the telbetor cross-promotion plug-in: a plain stand-in, not rebuilt. Show raises
-// OnPromotionShow and, unless a test sets closeAtOnce false, the player closes it at once
-// (OnPromotionClose). The square: a fetch reports ready, it shows at a screen point, it is removed.
+// OnPromotionShow, and the player closes it at once (OnPromotionClose). The square: a fetch reports ready, it shows at a screen point, it is removed.
 using System;
 using UnityEngine;
 
@@ -11,27 +10,14 @@ namespace telbetor.crosspromo
 		public static event Action OnPromotionShow;
 		public static event Action OnPromotionClose;
 
-		// Set by a test only: false keeps a shown promotion open until Close().
-		public static bool closeAtOnce = true;
-		public static bool showing;
 		public static bool squareReady, squareShowing;
 		public static Vector2 squarePosition;
 
 		public static void Show()
 		{
-			showing = true;
 			Debug.Log("Promotion shown");
 			if (OnPromotionShow != null)
 				OnPromotionShow();
-			if (closeAtOnce)
-				Close();
-		}
-
-		public static void Close()
-		{
-			if (!showing)
-				return;
-			showing = false;
 			Debug.Log("Promotion closed");
 			if (OnPromotionClose != null)
 				OnPromotionClose();

@@ -1,16 +1,13 @@
 // Stands in for the Heyzap ads SDK: a plain stand-in, not rebuilt. Fetch makes an ad available,
-// Show uses it; a rewarded video reports complete unless a test sets completeViews to false.
+// Show uses it; a rewarded video reports complete.
 using UnityEngine;
 
 namespace Heyzap
 {
 	public static class HeyzapAds
 	{
-		public static string publisherId;
-
 		public static void Start(string publisherId, int options)
 		{
-			HeyzapAds.publisherId = publisherId;
 			Debug.Log("Heyzap started: " + publisherId);
 		}
 	}
@@ -19,9 +16,6 @@ namespace Heyzap
 	{
 		public delegate void AdDisplayListener(string state, string tag);
 
-		// Set by a test only: false makes the next shown videos report incomplete.
-		public static bool completeViews = true;
-		public static int shown;
 		static bool available;
 		static AdDisplayListener listener;
 
@@ -34,16 +28,14 @@ namespace Heyzap
 			if (!available)
 				return;
 			available = false;
-			shown++;
 			Debug.Log("Heyzap rewarded video shown");
 			if (listener != null)
-				listener(completeViews ? "incentivized_result_complete" : "incentivized_result_incomplete", "default");
+				listener("incentivized_result_complete", "default");
 		}
 	}
 
 	public static class HZInterstitialAd
 	{
-		public static int shown;
 		static bool available;
 
 		public static void Fetch() { available = true; }
@@ -54,14 +46,12 @@ namespace Heyzap
 			if (!available)
 				return;
 			available = false;
-			shown++;
 			Debug.Log("Heyzap interstitial shown");
 		}
 	}
 
 	public static class HZVideoAd
 	{
-		public static int shown;
 		static bool available;
 
 		public static void Fetch() { available = true; }
@@ -72,7 +62,6 @@ namespace Heyzap
 			if (!available)
 				return;
 			available = false;
-			shown++;
 			Debug.Log("Heyzap video shown");
 		}
 	}
@@ -85,12 +74,10 @@ namespace Heyzap
 	public static class HZBannerAd
 	{
 		public static bool bannerShowing;
-		public static string bannerPosition;
 
 		public static void ShowWithOptions(HZBannerShowOptions options)
 		{
 			bannerShowing = true;
-			bannerPosition = options.Position;
 			Debug.Log("Heyzap banner shown at " + options.Position);
 		}
 

@@ -1,7 +1,6 @@
-// Stands in for the KTGameCenter (iOS Game Center) plug-in: a plain stand-in, not rebuilt. It keeps
-// the best submitted score per leaderboard and reports the submission as done.
+// Stands in for the KTGameCenter (iOS Game Center) plug-in: a plain stand-in, not rebuilt. Game
+// Center is not on Android: a submitted score goes nowhere.
 using System;
-using System.Collections.Generic;
 
 public class KTGameCenter
 {
@@ -9,19 +8,11 @@ public class KTGameCenter
 
 	public event Action<string> GCUserAuthenticated;
 	public event Action<string, string> GCScoreSubmitted;
-	public Dictionary<string, int> scores = new Dictionary<string, int>();
 
 	public static KTGameCenter SharedCenter()
 	{
 		return shared ?? (shared = new KTGameCenter());
 	}
 
-	public void SubmitScore(int score, string leaderboardId)
-	{
-		int best;
-		if (!scores.TryGetValue(leaderboardId, out best) || score > best)
-			scores[leaderboardId] = score;
-		if (GCScoreSubmitted != null)
-			GCScoreSubmitted(leaderboardId, null);
-	}
+	public void SubmitScore(int score, string leaderboardId) { }
 }

@@ -290,14 +290,13 @@ namespace UnityEngine
 	{
 		internal int sceneIndex;
 		public float progress { get; private set; }
-		public bool isDone { get; private set; }
 		public bool allowSceneActivation { get; set; } = true;
 
 		internal void Advance()
 		{
 			progress = Mathf.Min(0.9f, progress + 0.3f);
 			if (progress < 0.9f || !allowSceneActivation) return;
-			progress = 1f; isDone = true;
+			progress = 1f;
 			EngineHost.Activate(this);
 		}
 	}

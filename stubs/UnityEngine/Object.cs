@@ -48,9 +48,7 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 		public override string name { get { return gameObject != null ? gameObject.name : null; } set { gameObject.name = value; } }
 	}
 
@@ -69,15 +67,12 @@ namespace UnityEngine
 				Messages.Call(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public partial class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine); }
 		public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.root == routine); }
-		public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
-		public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -135,11 +130,6 @@ namespace UnityEngine
 		{
 			foreach (Component c in components) if (c is T t && !c.destroyed) return t;
 			return default(T);
-		}
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-			return null;
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -200,7 +190,6 @@ namespace UnityEngine
 				localEulerAngles = new Vector3(e.x, e.y, rot - (value == null ? 0f : value.eulerAngles.z));
 			}
 		}
-		public void SetParent(Transform p) { parent = p; }
 		static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
 		public Vector3 lossyScale
@@ -217,7 +206,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles
 		{
 			get { Vector3 e = localEulerAngles; return _parent == null ? e : new Vector3(e.x, e.y, e.z + _parent.eulerAngles.z); }
-			set { localEulerAngles = _parent == null ? value : new Vector3(value.x, value.y, value.z - _parent.eulerAngles.z); }
 		}
 
 		public Vector3 position
@@ -245,9 +233,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild(string name) { return children.FirstOrDefault(t => !t.destroyed && t.gameObject.name == name); }
-		public Transform Find(string name) { return FindChild(name); }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 

@@ -39,7 +39,7 @@ namespace UnityEngine
 	{
 		public Vector2 size { get; set; } = Vector2.one;
 		internal override bool ContainsLocal(Vector2 p) { return Mathf.Abs(p.x) <= size.x / 2f && Mathf.Abs(p.y) <= size.y / 2f; }
-		internal override Vector2[] Outline() { Vector2 h = size / 2f; return new[] { h, new Vector2(h.x, -h.y), -h, new Vector2(-h.x, h.y) }; }
+		internal override Vector2[] Outline() { Vector2 h = size / 2f; return new[] { h, new Vector2(h.x, -h.y), h * -1f, new Vector2(-h.x, h.y) }; }
 	}
 
 	public partial class CircleCollider2D : Collider2D
@@ -66,7 +66,7 @@ namespace UnityEngine
 
 	public static partial class Physics2D
 	{
-		public static Vector2 gravity = new Vector2(0, -9.81f);
+		static Vector2 gravity = new Vector2(0, -9.81f);
 
 		internal static void Step(float dt)
 		{

@@ -12,24 +12,22 @@ namespace UnityEngine
 	{
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime { get; } = 0.02f;
 		public static int frameCount { get; private set; }
 
-		internal static void Reset() { timeScale = 1f; deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0f; frameCount = 0; }
+		internal static void Reset() { timeScale = 1f; deltaTime = time = realtimeSinceStartup = 0f; frameCount = 0; }
 		internal static void BeginFrame(float dt)
 		{
 			frameCount++;
-			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 			realtimeSinceStartup += dt;
 		}
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
+	public enum KeyCode { Space = 32, B = 98, S = 115 }
 
 	public static partial class Input
 	{
@@ -65,14 +63,13 @@ namespace UnityEngine
 		public static float dpi { get; internal set; } = 320;
 	}
 
-	public enum SystemLanguage { Chinese, English, French, German, Italian, Japanese, Portuguese, Russian, Spanish, ChineseSimplified, ChineseTraditional, Unknown }
+	public enum SystemLanguage { English, French, Portuguese, Spanish, ChineseSimplified, Unknown }
 
 	public static partial class Application
 	{
 		public static int targetFrameRate { get; set; } = -1;
-		public static List<string> openedURLs = new List<string>();
 
-		public static void OpenURL(string url) { openedURLs.Add(url); Console.WriteLine("open url: " + url); }
+		public static void OpenURL(string url) { Console.WriteLine("open url: " + url); }
 
 		public static SystemLanguage systemLanguage
 		{
@@ -85,11 +82,7 @@ namespace UnityEngine
 					case "fr": return SystemLanguage.French;
 					case "es": return SystemLanguage.Spanish;
 					case "pt": return SystemLanguage.Portuguese;
-					case "de": return SystemLanguage.German;
-					case "it": return SystemLanguage.Italian;
-					case "ja": return SystemLanguage.Japanese;
-					case "ru": return SystemLanguage.Russian;
-					case "zh": return c.Name.Contains("Hant") || c.Name.EndsWith("TW") || c.Name.EndsWith("HK") ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
+					case "zh": return c.Name.Contains("Hant") || c.Name.EndsWith("TW") || c.Name.EndsWith("HK") ? SystemLanguage.Unknown : SystemLanguage.ChineseSimplified;
 				}
 				return c.Name == "" ? SystemLanguage.English : SystemLanguage.Unknown;
 			}
@@ -115,8 +108,6 @@ namespace UnityEngine
 	public static partial class Debug
 	{
 		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("warning: " + message); }
-		public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
 		public static void LogException(Exception e) { Console.Error.WriteLine("exception: " + e); }
 	}
 
@@ -145,12 +136,8 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
-		public static void DeleteAll() { values.Clear(); }
 		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value.ToString(CultureInfo.InvariantCulture); }
-		public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue; }
-		public static void SetFloat(string key, float value) { values[key] = value.ToString("R", CultureInfo.InvariantCulture); }
 		public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out string v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { values[key] = value ?? ""; }
 	}
@@ -186,11 +173,6 @@ namespace UnityEngine
 		public static void InitState(int seed) { rnd = new System.Random(seed); }
 		public static int Range(int min, int max) { return max <= min ? min : min + rnd.Next(max - min); }
 		public static float Range(float min, float max) { return min + (float)rnd.NextDouble() * (max - min); }
-		public static float value { get { return (float)rnd.NextDouble(); } }
-		public static Vector2 insideUnitCircle
-		{
-			get { double a = rnd.NextDouble() * 2 * Math.PI, r = Math.Sqrt(rnd.NextDouble()); return new Vector2((float)(r * Math.Cos(a)), (float)(r * Math.Sin(a))); }
-		}
 	}
 
 	public partial struct LayerMask

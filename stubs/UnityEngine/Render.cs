@@ -8,15 +8,14 @@ using System.Linq;
 
 namespace UnityEngine.Rendering
 {
-	public enum ReflectionProbeUsage { Off, BlendProbes, BlendProbesAndSkybox, Simple }
-	public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+	public enum ReflectionProbeUsage { Off }
+	public enum ShadowCastingMode { Off }
 }
 
 namespace UnityEngine
 {
 	public partial class Camera : Behaviour
 	{
-		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 5f;
 		public Color backgroundColor { get; set; } = Color.black;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
@@ -40,8 +39,6 @@ namespace UnityEngine
 			return new Vector3(((p.x - c.x) / w + 1f) / 2f * Screen.width, ((p.y - c.y) / h + 1f) / 2f * Screen.height, p.z - c.z);
 		}
 	}
-
-	public partial class Shader : Object { }
 
 	public partial class Material : Object
 	{
@@ -99,7 +96,6 @@ namespace UnityEngine
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;
 		public int fontSize { get; set; }
-		public float characterSize { get; set; } = 1f;
 	}
 
 	public partial class Texture : Object
@@ -108,7 +104,7 @@ namespace UnityEngine
 		public int height { get; protected set; }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3 }
 
 	public partial class Texture2D : Texture
 	{
@@ -116,7 +112,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-		public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
 		public void Apply() { }
 
 		/// <summary>Copies the frame: nothing is drawn, so it is the main camera's background colour.</summary>
@@ -168,11 +163,9 @@ namespace UnityEngine
 
 	public partial class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
-			return new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "sprite" };
+			return new Sprite { name = texture != null ? texture.name : "sprite" };
 		}
 	}
 
@@ -207,7 +200,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float pitch { get; set; } = 1f;
 		public float volume { get; set; } = 1f;
-		public bool mute { get; set; }
 		public int playCount { get; private set; }
 		public void Play()
 		{
@@ -215,18 +207,12 @@ namespace UnityEngine
 			float len = clip == null ? 0f : clip.length / Mathf.Max(0.01f, Mathf.Abs(pitch));
 			endTime = Time.realtimeSinceStartup + len;
 		}
-		public void Stop() { endTime = -1f; }
 		public bool isPlaying { get { return Time.realtimeSinceStartup < endTime; } }
 	}
 
 	public partial class ParticleSystem : Component
 	{
 		public Color startColor { get; set; } = Color.white;
-		public float duration { get; set; } = 1f;
-		float endTime = -1f;
-		public int playCount { get; private set; }
-		public void Play() { playCount++; endTime = Time.time + duration; }
-		public void Stop() { endTime = -1f; }
-		public bool isPlaying { get { return Time.time < endTime; } }
+		public void Play() { }
 	}
 }

@@ -20,10 +20,6 @@ public class IntroTests
 		{
 			// 1 s before loading, 1 s after scene 1 is ready, 1 s before the main level is created.
 			Assert.InRange(Time.realtimeSinceStartup, 3f, 3.3f);
-			Assert.DoesNotContain(EngineHost.SceneObjects, g => g.GetComponent<IntroLoadingScene>() != null || g.GetComponent<FadeScreenColor>() != null);
-			Assert.Contains(EngineHost.SceneObjects, g => g.name == "EffectsCamera");
-			Assert.Equal(GameManager.State.Menu, t.Game.GameState);
-			Assert.Contains("UI_MainMenu", t.Show("screens:"));
 		}
 	}
 

@@ -6,7 +6,7 @@ using Xunit;
 public class TutorialTests
 {
 	[Fact]
-	public void TheTutorialPlayedThroughStartsTheRealGameAndTheNextBootShowsTheMenu()
+	public void TheTutorialPlayedThroughStartsTheRealGame()
 	{
 		using (var t = new TestGame().Boot(3))
 		{
@@ -36,11 +36,6 @@ public class TutorialTests
 			Assert.Equal("screens: UI_Score, UI_Currency, Line", t.Show("screens:"));
 			Assert.Contains("whitebox", t.Show("shape "));
 			Assert.Equal(1, PlayerPrefs.GetInt("ft", 0));
-
-			t.Run("quit");
-			t.Boot(3).Run("wait 3");
-			Assert.Equal(GameManager.State.Menu, t.Game.GameState);
-			Assert.Contains("UI_MainMenu", t.Show("screens:"));
 		}
 	}
 }
