@@ -71,8 +71,7 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			var objects = EngineHost.scene.Where(g => !g.destroyed && g.activeInHierarchy).ToList();
-			List<Collider2D> walls = objects.Where(g => g.GetComponent<Rigidbody2D>() == null)
-				.SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled && !c.isTrigger).ToList();
+			List<Collider2D> walls = objects.Where(g => g.GetComponent<Rigidbody2D>() == null).SelectMany(Solid).ToList();
 			foreach (GameObject g in objects)
 			{
 				Rigidbody2D rb = g.GetComponent<Rigidbody2D>();
@@ -89,7 +88,7 @@ namespace UnityEngine
 				// collider) would enter a wall that it is not in yet.
 				Vector3 p = g.transform.position;
 				Vector2 v = rb.velocity;
-				List<Vector2> outline = g.components.OfType<Collider2D>().Where(c => c.enabled && !c.isTrigger).SelectMany(c => c.WorldOutline()).ToList();
+				List<Vector2> outline = Solid(g).SelectMany(c => c.WorldOutline()).ToList();
 				if (outline.Count == 0) outline.Add(p);
 				Vector2 dx = new Vector2(v.x * dt, 0), dy = new Vector2(0, v.y * dt);
 				if (Enters(walls, outline, dx)) { dx = Vector2.zero; v.x = 0; }
@@ -103,6 +102,9 @@ namespace UnityEngine
 				}
 			}
 		}
+
+		/// <summary>The object's enabled, non-trigger colliders.</summary>
+		static IEnumerable<Collider2D> Solid(GameObject g) { return g.components.OfType<Collider2D>().Where(c => c.enabled && !c.isTrigger); }
 
 		static bool Enters(List<Collider2D> walls, IEnumerable<Vector2> points, Vector2 move)
 		{
