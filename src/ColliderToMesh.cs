@@ -36,7 +36,7 @@ Vector3 _aux=Vector3.zero;
 		}
 	_aux=_ColliderVertices[_meshVertices.Length-1];
 	_ColliderVertices[_meshVertices.Length-1]=_ColliderVertices[0];
-	_ColliderVertices[_meshVertices.Length-1]=-_aux;
+	_ColliderVertices[0]=_aux;
 	
 	_collider.points=_ColliderVertices;
 		}

@@ -80,7 +80,7 @@ public class GameController : MonoBehaviour
 	//colors for banners
 	private Color grayColor = new Color(113/255f, 113/255f, 113/255f, 1);
 	private Color greenColor = new Color (0, 223/255f, 212/255f);
-	private Color greenWaterColor = new Color (158, 255, 174/255f);
+	private Color greenWaterColor = new Color (158/255f, 255/255f, 174/255f);
 	private Color blueColor = new Color (0, 33/255f, 1);
 	private Color greyColor = new Color (178/255f, 178/255f, 178/255f);
 	private Color pinkColor = new Color (255/255f, 54/255f, 158/255f);
@@ -280,20 +280,18 @@ public class GameController : MonoBehaviour
 		
 		sprite = (GameObject)Instantiate(obj);
 		
-		if(!sprite.GetComponent<SlicedSprite>())
+		if(sprite.name.Contains("Item20") || sprite.name.Contains("Item21"))
 		{
-			if(sprite.name.Contains("Item20") || sprite.name.Contains("Item21"))
-			{
+			if(!sprite.GetComponent<SlicedSprite>())
 				sprite.AddComponent<SlicedSprite>();
-				
-				// Item20 and Item21 get a SlicedSprite added at runtime and a 1.2 scale. Every
-				// other shape starts from unit scale.
-				_initScaleSprite = new Vector3(1.2f, 1.2f, 1f);
-				sprite.transform.localScale = _initScaleSprite;
-			}else{
-				_initScaleSprite = Vector3.one;
-				sprite.transform.localScale = _initScaleSprite;
-			}
+			
+			// Item20 and Item21 get a SlicedSprite added at runtime and a 1.2 scale. Every
+			// other shape starts from unit scale.
+			_initScaleSprite = new Vector3(1.2f, 1.2f, 1f);
+			sprite.transform.localScale = _initScaleSprite;
+		}else{
+			_initScaleSprite = Vector3.one;
+			sprite.transform.localScale = _initScaleSprite;
 		}
 		
 		initShape();
@@ -459,13 +457,15 @@ public class GameController : MonoBehaviour
 			}else if(Random.Range(0,1f) > 0.8f && _spawnCounter > 3)//try to spawn a slowDown or MultiSlicer
 			{
 				// Random.Range with ints excludes the max, so _def is 1 or 2. Slot 1 is replaced
-				// by a fresh instance each time. No power-up spawns while one is active; in that
-				// case slot 2 is used.
+				// by a fresh instance each time, and the last one, unless it is the template, is
+				// destroyed. No power-up spawns while one is active; in that case slot 2 is used.
 				int _def = Random.Range(1, 3); 
 				
 				if(_def == 1 && !isTimeSlow && !multiSlicer){
+					if(_spriteAux[1] != slowmoSprite) Destroy(_spriteAux[1]);
 					go = _spriteAux[1] = (GameObject)Instantiate(slowmoSprite);
 				}else if (_def == 2 && !multiSlicer && !isTimeSlow){//try to spawn a MultiSlicer
+					if(_spriteAux[1] != slowmoSprite) Destroy(_spriteAux[1]);
 					go = _spriteAux[1] = (GameObject)Instantiate(multiSlicerSprite);
 				}else{
 					go = _spriteAux[2];
@@ -494,18 +494,16 @@ public class GameController : MonoBehaviour
 							{
 								go = _spriteAux[_rnd];
 								
-								if(!go.GetComponent<SlicedSprite>())
+								if(go.name.Contains("Item20") || go.name.Contains("Item21"))
 								{
-									if(go.name.Contains("Item20") || go.name.Contains("Item21"))
-									{
+									if(!go.GetComponent<SlicedSprite>())
 										go.AddComponent<SlicedSprite>();
-										
-										_initScaleSprite = new Vector3(1.2f, 1.2f, 1f);
-										go.transform.localScale = _initScaleSprite;
-									}else{
-										_initScaleSprite = Vector3.one;
-										go.transform.localScale = _initScaleSprite;
-									}
+									
+									_initScaleSprite = new Vector3(1.2f, 1.2f, 1f);
+									go.transform.localScale = _initScaleSprite;
+								}else{
+									_initScaleSprite = Vector3.one;
+									go.transform.localScale = _initScaleSprite;
 								}
 								
 								AudioSource _itemSS = go.GetComponent<AudioSource>();

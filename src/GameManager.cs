@@ -488,7 +488,7 @@ public class GameManager : MonoBehaviour {
 
 		}
 
-		int rnd = UnityEngine.Random.Range(0,pallete.Length-1);
+		int rnd = UnityEngine.Random.Range(0,pallete.Length);
 
 			scoreTxt.gameObject.GetComponent<SpriteRenderer>().color = pallete[rnd].scoreColor;
 			Camera.main.backgroundColor =pallete[rnd].cameraColor;
@@ -531,6 +531,7 @@ public class GameManager : MonoBehaviour {
 		int width = Screen.width;
 		int height = Screen.height;
 
+		if(screenshot_tex2d) Destroy(screenshot_tex2d);
 		screenshot_tex2d = new Texture2D((width - width/8), Mathf.RoundToInt(height*0.6f), TextureFormat.RGB24 , false);
 
 		screenshot_tex2d.ReadPixels(new Rect(width/16, Mathf.RoundToInt(height*0.4f), width - width/8, Mathf.RoundToInt(height*0.6f)), 0,0);

@@ -28,9 +28,9 @@ public class TESTFAKECOINGEN : MonoBehaviour {
 			}
 		}
 
-		// Unlike the touch path, this runs every frame while both keys are held, adding 500 coins
-		// each frame.
-		if (Input.GetKey (KeyCode.Space) && Input.GetKey (KeyCode.S)) {
+		// Unlike the touch path, this runs on every press of S while Space is held, adding 500
+		// coins each time.
+		if (Input.GetKey (KeyCode.Space) && Input.GetKeyDown (KeyCode.S)) {
 			GameManager.instance.currencyManager.addCoinsToInventory (500);
 			for (int i = 3; i < GameManager.instance.slideChars.itemsCount - 1; i++) {
 				SecurePlayerPrefs.SetInt ("ch" + i, 1, GameManager.instance.Password_player_pref);
@@ -48,8 +48,8 @@ public class TESTFAKECOINGEN : MonoBehaviour {
 			GameManager.instance.slideChars.loadAllCharacters ();
 		}
 
-		// Starts a new slowDown coroutine every frame while S is held.
-		if(Input.GetKey (KeyCode.S)){
+		// Starts a new slowDown coroutine on every press of S.
+		if(Input.GetKeyDown (KeyCode.S)){
 			StartCoroutine(GameManager.instance.gameController.slowDown (0.4f,10f, 0f, false, false));
 		}
 	}

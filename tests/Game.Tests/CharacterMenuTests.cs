@@ -1,5 +1,7 @@
 // The character menu (issue 9): browse with drags, select, unlock with coins, buy a gift, back to
 // the stats screen. Each test starts as a returning player (the tutorial marked as played).
+using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 public class CharacterMenuTests
@@ -25,6 +27,30 @@ public class CharacterMenuTests
 			Assert.Contains("character 2", t.Show("sound "));
 			t.Run("press play", "wait 3.5");
 			Assert.StartsWith("shape Item2(", t.Show("shape "));
+		}
+	}
+
+	[Fact]
+	public void TheCocktailMixesTheUnlockedShapesAndEachKeepsItsScale()
+	{
+		using (var t = TestGame.Returning(8))
+		{
+			t.Run("press CharactersBtn", "wait 1");
+			t.Game.slideChars.setItemUnlock(20);	// a jelly, as the gift machine unlocks one
+			t.Run("drag 700 700 0 700", "drag 700 700 0 700", "drag 700 700 0 700", "wait 3", "drag 300 700 400 700", "wait 2");
+			Assert.Contains("TextAction \"Cocktail\"", t.Show("texts:"));
+			t.Run("press ButtonAction", "wait 1", "press play", "wait 3.5");
+
+			// Every launch, a jelly's again among them, takes its own scale: 1.2 for the jelly, 1 for the others.
+			var launched = new List<string>();
+			for (int n = 0; n < 8; n++)
+			{
+				UnityEngine.GameObject g;
+				while ((g = PlayTests.Shape("whitebox")) == null || g.transform.position.y < -4f) t.Run("wait 0.02");
+				launched.Add(g.name.Split('(')[0] + " " + g.transform.localScale.x);
+				Assert.True(PlayTests.Cut(t, 0.8f, -1f));
+			}
+			Assert.Equal(new[] { "Item0 1", "Item20 1.2" }, launched.Distinct().OrderBy(s => s));
 		}
 	}
 

@@ -15,12 +15,12 @@ public class PlayTests
 	}
 
 	/// <summary>The launched shape with the tag (fragments have no box collider), or null.</summary>
-	static GameObject Shape(string tag) =>
+	internal static GameObject Shape(string tag) =>
 		GameObject.FindGameObjectsWithTag(tag).FirstOrDefault(g => g.GetComponent<BoxCollider2D>() != null);
 
 	/// <summary>Waits for a shape with the tag, holds it at y moving at vy (the lines: 0.5, Line1 2,
 	/// Line2 -1) and taps on the left. False when none came.</summary>
-	static bool Cut(TestGame t, float y, float vy, string tag = "whitebox")
+	internal static bool Cut(TestGame t, float y, float vy, string tag = "whitebox")
 	{
 		for (int i = 0; i < 600; i++)
 		{
