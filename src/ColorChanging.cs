@@ -20,6 +20,7 @@ public class ColorChanging : MonoBehaviour {
 	}
 	public void stop(){
 		breakIenum=true;
+		if (routine != null) StopCoroutine(routine);
 		routine=null;
 	}
 	public void restore(){

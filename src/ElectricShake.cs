@@ -11,7 +11,7 @@ public class ElectricShake : MonoBehaviour {
 	bool breakIenum;
 	Vector3 initScale;
 	public void restore(){
-		// routine holds startAnim, which finishes quickly; only stop clears it, so restore starts
+		// routine holds startAnim, then the loop it starts; only stop clears it, so restore starts
 		// nothing until stop has been called.
 		if (routine == null) {
 			breakIenum=false;
@@ -25,6 +25,7 @@ public class ElectricShake : MonoBehaviour {
 	}
 	public void stop(){
 		breakIenum=true;
+		if (routine != null) StopCoroutine(routine);
 		routine=null;
 	}
 	void OnDisable(){
@@ -36,7 +37,7 @@ public class ElectricShake : MonoBehaviour {
 		yield return new WaitForSeconds (delay);
 		// Resets to the Awake scale so an interrupted pulse does not accumulate.
 		this.transform.localScale = initScale;
-		StartCoroutine(runAnim());
+		routine=StartCoroutine(runAnim());
 		yield return null;
 	}
 	

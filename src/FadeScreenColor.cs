@@ -41,7 +41,7 @@ public class FadeScreenColor : MonoBehaviour {
 	}
 	public void showBlackScreen(){
 		Hashtable ht= new Hashtable();
-		ht.Add("from",initColor.a);
+		ht.Add("from",0f);
 		ht.Add("to",1f);
 		ht.Add("time",0.7f);
 		ht.Add("onupdate","callBackColor");
@@ -58,9 +58,8 @@ public class FadeScreenColor : MonoBehaviour {
 	IEnumerator LoopUpdate(){
 		while(true){
 
-		// Stops when the red channel rounds to the final value, which happens once it drops below
-		// 0.5, about halfway.
-		if(Mathf.Round(initColor.r)==Mathf.Round(finalColor.r)){
+		// Stops once the red channel has reached the final value.
+		if(initColor.r<=finalColor.r){
 				st.Stop();
 				
 				Debug.Log("stop :"+st.ElapsedMilliseconds.ToString());

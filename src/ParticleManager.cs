@@ -46,7 +46,8 @@ public class ParticleManager : MonoBehaviour {
 		yellowJuiceParticle = new GameObject[particlesSystemCount];
 		_simplePSs = new GameObject[particlesSystemCount];
 
-		// This placeholder is replaced at the end of Start by the instantiated black system.
+		// This placeholder is destroyed and replaced at the end of Start by the instantiated black
+		// system.
 		blackParticle = new GameObject();
 		
         for(int i = 0; i<particlesSystemCount; i++){
@@ -74,6 +75,7 @@ public class ParticleManager : MonoBehaviour {
 			
 		}
 		
+		Destroy(blackParticle);
 		blackParticle = Instantiate(BlackParticlesSimple);
 			
 	}

@@ -240,10 +240,9 @@ public class VisualEffectsManager : MonoBehaviour {
 		isShowingBasicTex = true;
 		textureColor = _color;
 		setTexture ();
-		// A positive time clears the flag right away, so the texture stays only while the flag is
-		// reset; any other time keeps it shown.
+		// A positive time clears the flag after that many seconds; any other time keeps it shown.
 		if (_time > 0) {
-			RestoreScreenTextureIn (0);
+			RestoreScreenTextureIn (_time);
 		}
 	}
 
@@ -259,14 +258,12 @@ public class VisualEffectsManager : MonoBehaviour {
 
 	IEnumerator runningFlashlight(Color _c, float _t){
 		float initAlpha = _c.a;
-		// The per-frame decrement uses the deltaTime of the call frame, so the real fade time
-		// depends on frame rate. For example, alpha 0.8 over 1s at deltaTime 0.016 gives 0.05 per
-		// frame, about 16 frames.
-		float deltaAlpha = initAlpha / (_t * 1000 * Time.deltaTime);
+		// Alpha falls by initAlpha every _t seconds of real time, whatever the frame rate.
+		float deltaAlpha = initAlpha / _t;
 
 		while (true) {
 			yield return new WaitForEndOfFrame ();
-			_c.a -= deltaAlpha;
+			_c.a -= deltaAlpha * Time.unscaledDeltaTime;
 			textureColor = _c;
 			setTexture ();
 
@@ -482,8 +479,7 @@ public class VisualEffectsManager : MonoBehaviour {
 
 	IEnumerator showTextureRoutine(Color c, float d){
 		textureMesh.SetActive (true);
-		// Fades the sprite in over a nominal 3 seconds, scaled by the frame time measured at the
-		// start.
+		// Fades the sprite in over 3 seconds of real time.
 		StartCoroutine (animTextureMeshWithDuration (c, 3.0f, true));
 		// A duration of -1 or less keeps the texture until RestoreRegularTexture is called.
 		if (d > -1) {
@@ -495,7 +491,7 @@ public class VisualEffectsManager : MonoBehaviour {
 	IEnumerator animTextureMeshWithDuration(Color _c, float _t, bool _grow){
 		float initAlpha = 0;
 		float endAlpha = _c.a;
-		float deltaAlpha = Mathf.Abs (_c.a) / (_t * 1000 * Time.deltaTime);
+		float deltaAlpha = Mathf.Abs (_c.a) / _t;
 		Color _newColor = textureMesh.GetComponent<SpriteRenderer> ().sharedMaterial.color;
 		if (_grow) {
 			_newColor.a = initAlpha;
@@ -506,14 +502,14 @@ public class VisualEffectsManager : MonoBehaviour {
 			yield return new WaitForEndOfFrame ();
 			Debug.Log (_newColor.a);
 			if (_grow) {
-				_newColor.a += deltaAlpha;
+				_newColor.a += deltaAlpha * Time.unscaledDeltaTime;
 
 				if (_newColor.a >= endAlpha) {
 					textureMesh.GetComponent<SpriteRenderer> ().sharedMaterial.color = _newColor;
 					yield break;
 				}
 			} else {
-				_newColor.a -= deltaAlpha;
+				_newColor.a -= deltaAlpha * Time.unscaledDeltaTime;
 
 				// The fade-out branch only stops once alpha passes -2000. The shown callers only
 				// use the grow branch.

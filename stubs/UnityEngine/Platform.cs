@@ -12,15 +12,17 @@ namespace UnityEngine
 	{
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get; internal set; }
+		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float fixedDeltaTime { get; } = 0.02f;
 		public static int frameCount { get; private set; }
 
-		internal static void Reset() { timeScale = 1f; deltaTime = time = realtimeSinceStartup = 0f; frameCount = 0; }
+		internal static void Reset() { timeScale = 1f; deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0f; frameCount = 0; }
 		internal static void BeginFrame(float dt)
 		{
 			frameCount++;
+			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 			realtimeSinceStartup += dt;

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,24 @@ public class IntroTests
 			// 1 s before loading, 1 s after scene 1 is ready, 1 s before the main level is created.
 			Assert.InRange(Time.realtimeSinceStartup, 3f, 3.3f);
 		}
+	}
+
+	[Fact]
+	public void TheIntroFadesToBlackAndItsJellyColliderTakesTheMeshPoints()
+	{
+		// Scene 0 alone, as the host's player loads it, 1.9 s in: scene 1 comes at about 2 s.
+		EngineHost.Reset();
+		Scenes.Register();
+		EngineHost.LoadScene(0);
+		for (int i = 0; i < 114; i++) EngineHost.Step(1f / 60f);
+
+		FadeScreenColor fader = EngineHost.SceneObjects.Single(g => g.name == "Fader").GetComponent<FadeScreenColor>();
+		Color shown = (Color)typeof(FadeScreenColor).GetField("initColor", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fader);
+		Assert.InRange(shown.r, -0.02f, 0.02f);
+
+		GameObject jelly = EngineHost.SceneObjects.Single(g => g.name == "Jelly(Clone)" && g.activeSelf);
+		Vector3[] mesh = jelly.GetComponent<MeshFilter>().mesh.vertices;
+		Assert.Equal(new Vector2[] { mesh[3], mesh[1], mesh[2], mesh[0] }, jelly.GetComponent<PolygonCollider2D>().points);
 	}
 
 	[Fact]
