@@ -98,6 +98,13 @@ public class GCentreManager : MonoBehaviour {
 		KTGameCenter.SharedCenter().GCScoreSubmitted -= ScoreSubmitted;
 	}
 	
+	void OnDestroy ()
+	{
+		GooglePlayConnection.ActionConnectionResultReceived -= ActionAndroidConnectionResultReceived;
+		GooglePlayManager.ActionLeaderboardsLoaded -= OnAndroidLeaderBoardsLoaded;
+		GooglePlayManager.ActionScoreSubmited -= OnScoreSubmited;
+	}
+	
 	void GCAuthentication(string status)
 	{
 		MonoBehaviour.print("delegate call back status= "+status);

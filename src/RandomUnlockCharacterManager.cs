@@ -471,6 +471,9 @@ public class RandomUnlockCharacterManager : MonoBehaviour {
 		theBright.SetActive (false);
 		theChar.SetActive (false);
 		
+		// A mesh character's sprite was made for the reveal: it goes with theChar.
+		if (!charUNLOCKED.prefabInstance.GetComponent<SpriteRenderer> ())
+			Destroy (theChar.GetComponent<SpriteRenderer> ().sprite);
 		Destroy(theChar);
 
 		// Cleared here so the next openTheGate call can run.

@@ -97,7 +97,8 @@ public class SlideMenuManager : MonoBehaviour {
 					// it is an especial type
 					Material itmt = it.prefabInstance.GetComponent<MeshRenderer>().sharedMaterial as	Material;
 					Texture2D text2D= itmt.mainTexture as Texture2D; 
-					Rect rect = new Rect(itmt.mainTextureOffset.x,itmt.mainTextureOffset.y,text2D.width,text2D.height);
+					// The offset is a fraction of the texture: the icon is the part of it from there on.
+					Rect rect = new Rect(itmt.mainTextureOffset.x*text2D.width,itmt.mainTextureOffset.y*text2D.height,text2D.width*(1-itmt.mainTextureOffset.x),text2D.height*(1-itmt.mainTextureOffset.y));
 					icon = Sprite.Create(text2D,rect,new Vector2(0.5f,0.5f),200);
 				}			
 				
@@ -511,7 +512,7 @@ public class SlideMenuManager : MonoBehaviour {
 		slideItem item_new = items[__ID];
 		item_new.unlock = true;
 		reCheckItems ();
-		GameManager.instance.gameController.reAssigSprite (characters.getItemInfo (_currentFocusedItem.ID).prefabInstance);
+		GameManager.instance.gameController.reAssigSprite (characters.getItemInfo (__ID).prefabInstance);
 		GameManager.instance.soundManager.PlayCoinFx ();
 		setButton (item_new);
 		GameManager.instance.bannerManager.ShowBannerWithColor (new Color (0.0f, 223.0f / 255.0f, 212.0f / 255.0f), item_new.label + " unlock", 2.0f);

@@ -309,7 +309,7 @@ public class StatsManager : MonoBehaviour {
 			_logBanners [i].SetActive (false);
 
 			// Lo colocamos en el eje 0 del X
-			_logBanners [i].transform.position = new Vector3 (-15f, _logBanners [i].transform.position.y,_logBanners [i].transform.position.z);
+			_logBanners [i].transform.localPosition = new Vector3 (-15f, _logBanners [i].transform.localPosition.y,_logBanners [i].transform.localPosition.z);
 		}
 	}
 

@@ -55,6 +55,8 @@ public class cocktailButton : MonoBehaviour {
 		
 		// The flag is flipped after the icon swap, and the icon is chosen from the pre-flip state.
 		buttonScript.toggleOn = !buttonScript.toggleOn;
+		// The label keeps the ratio set at start: its alpha on is four times its alpha off.
+		textGO.color = new Color(textGO.color.r, textGO.color.g, textGO.color.b, textGO.color.a * (buttonScript.toggleOn ? 4.0f : 0.25f));
 		GameManager.instance.gameController.mixFrutal = buttonScript.toggleOn;
 		int toggleOn = 0;
 		if (buttonScript.toggleOn == true) {
