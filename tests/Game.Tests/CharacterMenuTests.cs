@@ -45,10 +45,9 @@ public class CharacterMenuTests
 			var launched = new List<string>();
 			for (int n = 0; n < 8; n++)
 			{
-				UnityEngine.GameObject g;
-				while ((g = PlayTests.Shape("whitebox")) == null || g.transform.position.y < -4f) t.Run("wait 0.02");
+				UnityEngine.GameObject g = PlayTests.Cut(t, 0.8f, -1f);
+				Assert.NotNull(g);
 				launched.Add(g.name.Split('(')[0] + " " + g.transform.localScale.x);
-				Assert.True(PlayTests.Cut(t, 0.8f, -1f));
 			}
 			Assert.Equal(new[] { "Item0 1", "Item20 1.2" }, launched.Distinct().OrderBy(s => s));
 		}

@@ -15,12 +15,12 @@ public class PlayTests
 	}
 
 	/// <summary>The launched shape with the tag (fragments have no box collider), or null.</summary>
-	internal static GameObject Shape(string tag) =>
+	static GameObject Shape(string tag) =>
 		GameObject.FindGameObjectsWithTag(tag).FirstOrDefault(g => g.GetComponent<BoxCollider2D>() != null);
 
 	/// <summary>Waits for a shape with the tag, holds it at y moving at vy (the lines: 0.5, Line1 2,
-	/// Line2 -1) and taps on the left. False when none came.</summary>
-	internal static bool Cut(TestGame t, float y, float vy, string tag = "whitebox")
+	/// Line2 -1) and taps on the left. The shape, or null when none came.</summary>
+	internal static GameObject Cut(TestGame t, float y, float vy, string tag = "whitebox")
 	{
 		for (int i = 0; i < 600; i++)
 		{
@@ -30,16 +30,16 @@ public class PlayTests
 				g.transform.position = new Vector3(0, y, 0);
 				g.GetComponent<Rigidbody2D>().velocity = new Vector2(0, vy);
 				t.Run("tap 100 600");
-				return true;
+				return g;
 			}
 			t.Run("wait 0.02");
 		}
-		return false;
+		return null;
 	}
 
 	static void Cuts(TestGame t, int n)
 	{
-		while (n-- > 0) Assert.True(Cut(t, 0.8f, -1f));
+		while (n-- > 0) Assert.NotNull(Cut(t, 0.8f, -1f));
 	}
 
 	/// <summary>Plays of the sounds with that tag or name (SoundManager renames its pools).</summary>
@@ -83,7 +83,7 @@ public class PlayTests
 	{
 		using (TestGame t = Play(3))
 		{
-			Assert.True(Cut(t, 0.5f, -1f));
+			Assert.NotNull(Cut(t, 0.5f, -1f));
 			Assert.Equal("banner: perfect cut! / +6", t.Show("banner:"));
 			Assert.Equal(6, t.Game.scoreManager.getScore());
 			t.Run("wait 0.35");
@@ -92,16 +92,16 @@ public class PlayTests
 			Assert.True(t.Game.visualEffects.inverterMesh.activeSelf);
 			Assert.True(int.Parse(t.Show("pieces:").Substring(8)) > 2);
 
-			Assert.True(Cut(t, 0.5f, -1f));
+			Assert.NotNull(Cut(t, 0.5f, -1f));
 			Assert.Equal("banner: perfect cut! / +12", t.Show("banner:"));
-			Assert.True(Cut(t, 0.5f, -1f));
+			Assert.NotNull(Cut(t, 0.5f, -1f));
 			Assert.Equal("banner: perfect cut! / +18", t.Show("banner:"));
 			// The pieces explode after 0.3 s of game time, which runs at 0.2 while slowed.
 			t.Run("wait 1.5");
 			Assert.Equal(5, t.Game.currencyManager.getCoins());
 			Assert.Equal(39, t.Game.scoreManager.getScore());
 
-			Assert.True(Cut(t, 0.8f, 2f));
+			Assert.NotNull(Cut(t, 0.8f, 2f));
 			Assert.Equal("banner: power cut / +3", t.Show("banner:"));
 			Assert.Equal(43, t.Game.scoreManager.getScore());
 			Assert.True(CameraMoved());
@@ -132,7 +132,7 @@ public class PlayTests
 		using (TestGame t = Play(5))
 		{
 			Cuts(t, 4);
-			Assert.True(Cut(t, 0.8f, -1f, "blackbox"));
+			Assert.NotNull(Cut(t, 0.8f, -1f, "blackbox"));
 			Assert.Equal(1, Played("deadFx"));
 			Assert.Contains(GUI.draws, d => d.Value.width == Screen.width);
 			Assert.True(t.Game.hasScreenShot);
@@ -182,7 +182,7 @@ public class PlayTests
 		using (TestGame t = Play(21))
 		{
 			Cuts(t, 4);
-			Assert.True(Cut(t, 0.8f, -1f, "slowmoBox"));
+			Assert.NotNull(Cut(t, 0.8f, -1f, "slowmoBox"));
 			Assert.True(t.Game.explosionAnim.explosion.activeSelf);
 			Assert.True(Played("dingCombo") > 0 && Played("swooshCombo") > 0);
 			Assert.True(CameraMoved());
@@ -212,7 +212,7 @@ public class PlayTests
 		using (TestGame t = Play(21))
 		{
 			Cuts(t, 4);
-			Assert.True(Cut(t, 0.8f, -1f, "slowmoBox"));
+			Assert.NotNull(Cut(t, 0.8f, -1f, "slowmoBox"));
 			t.Run("wait 0.75", "key Space", "press ResumeBtn", "wait 1.6");
 			Assert.Equal(GameManager.State.Running, t.Game.GameState);
 			Assert.Equal(0.6f, Time.timeScale);
@@ -225,7 +225,7 @@ public class PlayTests
 		using (TestGame t = Play(2))
 		{
 			Cuts(t, 4);
-			Assert.True(Cut(t, 0.8f, -1f, "multislicerBox"));
+			Assert.NotNull(Cut(t, 0.8f, -1f, "multislicerBox"));
 			t.Run("wait 0.75");
 			float start = Time.realtimeSinceStartup;
 			Assert.Equal("banner: >> Multi Slicer <<", t.Show("banner:"));
@@ -233,7 +233,7 @@ public class PlayTests
 
 			// A shape at y 2.3 is only on Line1.
 			int score = t.Game.scoreManager.getScore();
-			Assert.True(Cut(t, 2.3f, -1f));
+			Assert.NotNull(Cut(t, 2.3f, -1f));
 			Assert.Equal(score + 1, t.Game.scoreManager.getScore());
 
 			while (Time.realtimeSinceStartup < start + 11.5f) Cuts(t, 1);
