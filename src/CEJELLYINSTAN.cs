@@ -11,7 +11,7 @@ public class CEJELLYINSTAN : MonoBehaviour {
 	void Start () {
 		_jells=new GameObject[4];
 		for(int i=0;i<4;i++){
-			_jells[i]=(GameObject)Instantiate(jelly);
+			_jells[i]=Instantiate(jelly);
 			_jells[i].transform.position=new Vector3(-3+(i*1.1f),0,0);
 			_jells[i].SetActive(false);
 		}

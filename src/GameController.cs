@@ -210,7 +210,7 @@ public class GameController : MonoBehaviour
 				}
 			}else
 			{
-				_spriteAux[i] = (GameObject)Instantiate(sprite);
+				_spriteAux[i] = Instantiate(sprite);
 				
 				AudioSource _itemSS = _spriteAux[i].GetComponent<AudioSource>();
 				
@@ -278,7 +278,7 @@ public class GameController : MonoBehaviour
 			Destroy(_spriteAux[i]);
 		}
 		
-		sprite = (GameObject)Instantiate(obj);
+		sprite = Instantiate(obj);
 		
 		if(sprite.name.Contains("Item20") || sprite.name.Contains("Item21"))
 		{
@@ -463,10 +463,10 @@ public class GameController : MonoBehaviour
 				
 				if(_def == 1 && !isTimeSlow && !multiSlicer){
 					if(_spriteAux[1] != slowmoSprite) Destroy(_spriteAux[1]);
-					go = _spriteAux[1] = (GameObject)Instantiate(slowmoSprite);
+					go = _spriteAux[1] = Instantiate(slowmoSprite);
 				}else if (_def == 2 && !multiSlicer && !isTimeSlow){//try to spawn a MultiSlicer
 					if(_spriteAux[1] != slowmoSprite) Destroy(_spriteAux[1]);
-					go = _spriteAux[1] = (GameObject)Instantiate(multiSlicerSprite);
+					go = _spriteAux[1] = Instantiate(multiSlicerSprite);
 				}else{
 					go = _spriteAux[2];
 				}

@@ -190,7 +190,7 @@ public class SlideMenuManager : MonoBehaviour {
 		
 		// A new touch cancels any snap in progress and allows anchoring again.
 		if(Input.GetMouseButtonDown(0)){
-			initPos =  (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			initPos =  Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			anchoring=false;
 			iTween.Stop(holderGameObject);
 		}
@@ -204,8 +204,8 @@ public class SlideMenuManager : MonoBehaviour {
 		}
 		
 		if(isFocused){
-			currentPos=(Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			newPos =  (Vector3)(currentPos-initPos);
+			currentPos=Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			newPos =  currentPos-initPos;
 			
 			// velocity keeps the unscaled per-frame drag delta, and inertia continues with it
 			// after release.
@@ -260,8 +260,8 @@ public class SlideMenuManager : MonoBehaviour {
 	void checkEvents(){
 		if(items != null){
 			for(int i=0;i<itemsCount;i++){
-				Vector2 camP=(Vector2) Camera.main.transform.position;
-				Vector2 itemP=(Vector2) items[i].itemGO.transform.position;
+				Vector2 camP= Camera.main.transform.position;
+				Vector2 itemP= items[i].itemGO.transform.position;
 				if( !items[i].onFocus ){
 					// An item counts as centred within half a spacing of the camera, so at most
 					// one slot qualifies. The continue skips the unfocus test for a freshly
@@ -344,17 +344,17 @@ public class SlideMenuManager : MonoBehaviour {
 	void checkPerformButtonAction(){
 		BoxCollider2D bcol = ButtonAction.GetComponent<BoxCollider2D>();
 
-		if( bcol.OverlapPoint( (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition) ) && Input.GetMouseButtonDown(0) ){
+		if( bcol.OverlapPoint( Camera.main.ScreenToWorldPoint(Input.mousePosition) ) && Input.GetMouseButtonDown(0) ){
 			ButtonAction.transform.localScale = new Vector3(0.9f,0.9f,1.0f);
 		}
 
-		if( bcol.OverlapPoint( (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition) ) && Input.GetMouseButtonUp(0) ){
+		if( bcol.OverlapPoint( Camera.main.ScreenToWorldPoint(Input.mousePosition) ) && Input.GetMouseButtonUp(0) ){
 			
 				ButtonAction.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
 				buttonPerformAction();
 			
 		}
-		if( Input.GetMouseButtonUp(0) || !bcol.OverlapPoint((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition)) ){
+		if( Input.GetMouseButtonUp(0) || !bcol.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition)) ){
 			ButtonAction.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
 		}
 	}

@@ -554,7 +554,7 @@ public class VisualEffectsManager : MonoBehaviour {
 		_shockwaves [0].transform.parent = _shocksMainGO.transform;
 		_shockwaves [0].SetActive (false);
 		for (int i = 1; i < _shockwaves.Length; i++) {
-			_shockwaves [i] = (GameObject)GameObject.Instantiate (pulseSprite);
+			_shockwaves [i] = GameObject.Instantiate (pulseSprite);
 			_shockwaves [i].transform.parent = _shocksMainGO.transform;
 			_shockwaves [i].SetActive (false);
 		}
