@@ -337,7 +337,7 @@ public class RandomUnlockCharacterManager : MonoBehaviour {
 
 		// Eligible means still locked and howUnlock equal to randomSystem; characters sold by
 		// coins, share or other means are skipped.
-		if (charInfo.unlock == false && (int)charInfo.howUnlock == 0) {
+		if (charInfo.unlock == false && charInfo.howUnlock == SlideCharacterItem.unlockType.randomSystem) {
 			charUNLOCKED = charInfo;
 			Debug.Log ("Unlocked: " + charInfo.ID);
 			// Unlocks the character and also saves it as the active one.

@@ -5,8 +5,8 @@ using UnityEngine;
 public class SlideCharacterItem {
 
 	/// <summary>
-	/// Values are stored as ints; RandomUnlockCharacterManager treats 0 as the only type the gift
-	/// machine may unlock.
+	/// Values are stored as ints; RandomUnlockCharacterManager treats randomSystem as the only type
+	/// the gift machine may unlock.
 	/// </summary>
 	public enum unlockType
 	{
