@@ -115,9 +115,9 @@ public class GameController : MonoBehaviour
 	void Start () {
 
 		//get the thing the player wants
-		int dousomething = SecurePlayerPrefs.GetInt ("_mixFrutal", GameManager.instance.Password_player_pref, 0);
+		int savedMix = SecurePlayerPrefs.GetInt ("_mixFrutal", GameManager.instance.Password_player_pref, 0);
 
-		if (dousomething == 0) {
+		if (savedMix == 0) {
 			mixFrutal = false; //user don't want frutal mix
 		} else {
 			mixFrutal = true; //user want frutal mix
@@ -188,11 +188,11 @@ public class GameController : MonoBehaviour
 			{
 				while(true)
 				{
-					SlideCharacterItem _insatnceItem = GameManager.instance.slideChars.getItemInfo(_loopCounter);
+					SlideCharacterItem _instanceItem = GameManager.instance.slideChars.getItemInfo(_loopCounter);
 
-					if(_insatnceItem.unlock && _insatnceItem.ID != 26 && _insatnceItem.ID != 27) //not black box neither inerte box
+					if(_instanceItem.unlock && _instanceItem.ID != 26 && _instanceItem.ID != 27) //not black box neither inerte box
 					{
-						_spriteAux[i] = Instantiate(_insatnceItem.prefabInstance);
+						_spriteAux[i] = Instantiate(_instanceItem.prefabInstance);
 						_loopCounter++;
 
 						break;

@@ -132,18 +132,18 @@ public class SlideCharacters : MonoBehaviour {
 	/// </summary>
 	public int getCountLockedChars()
 	{
-		int ln = 0;
+		int lockedCount = 0;
 		for (int i = 0; i < items.Length; i++) 
 		{
 			if(items[i].unlock == false)
 			{
 				if(items[i].howUnlock == SlideCharacterItem.unlockType.randomSystem)
 				{
-					ln++;
+					lockedCount++;
 				}
 			}
 		}
-		return ln;
+		return lockedCount;
 	}
 
 	public void AssignItemsToGameSprite(int itemID){
@@ -152,30 +152,30 @@ public class SlideCharacters : MonoBehaviour {
 
 	/// <summary>
 	/// Picks uniformly among unlocked characters, excluding the last two slots (cocktail and gift).
-	/// Example: with 0, 3 and 5 unlocked, bb = [0,3,5,-1,...] and aa = 3.
+	/// Example: with 0, 3 and 5 unlocked, unlockedIds = [0,3,5,-1,...] and unlockedCount = 3.
 	/// </summary>
 	public int RandomCharacterSelection()
 	{
-		int aa = 0;
+		int unlockedCount = 0;
 		// Unused tail slots keep -1, but they are never picked because the range below stops at
-		// aa.
-		int[] bb = new int[itemsCount-2];
-		for (int j = 0; j < bb.Length; j++) 
+		// unlockedCount.
+		int[] unlockedIds = new int[itemsCount-2];
+		for (int j = 0; j < unlockedIds.Length; j++) 
 		{
-			bb [j] = -1;
+			unlockedIds [j] = -1;
 		}
 		for (int i = 0; i < itemsCount-2; i++)
 		{
 			if(items[i].unlock)
 			{
-				bb[aa] = i;
-				aa++;
+				unlockedIds[unlockedCount] = i;
+				unlockedCount++;
 			}
 		}
-		// Random.Range on ints excludes the upper bound, so the pick is bb[0] to bb[aa-1]. Item 0
-		// being unlocked at load keeps aa at least 1.
-		int ran = bb [Random.Range (0, aa)];
-		print ("random :" + ran);
-		return ran;
+		// Random.Range on ints excludes the upper bound, so the pick is unlockedIds[0] to
+		// unlockedIds[unlockedCount-1]. Item 0 being unlocked at load keeps unlockedCount at least 1.
+		int randomId = unlockedIds [Random.Range (0, unlockedCount)];
+		print ("random :" + randomId);
+		return randomId;
 	}
 }
