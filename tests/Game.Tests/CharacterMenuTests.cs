@@ -1,4 +1,4 @@
-// The character menu (issue 9): browse with drags, select, unlock with coins, buy a gift, back to
+// The character menu: browse with drags, select, unlock with coins, buy a gift, back to
 // the stats screen. Each test starts as a returning player (the tutorial marked as played).
 using System.Collections.Generic;
 using System.Linq;
