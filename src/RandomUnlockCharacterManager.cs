@@ -179,9 +179,9 @@ public class RandomUnlockCharacterManager : MonoBehaviour {
 	/// </summary>
 	public bool ShownewObjectAvailableGameOverScreen () {
 		titleOfNewObject.text = SmartLocalization.LanguageManager.Instance.GetTextValue ("gift_machine.charTitle");
-		bool i = false;
+		bool shown = false;
 		if (GameManager.instance.currencyManager.getCoins () >= costInCoinsOfCharacter && GameManager.instance.slideChars.getCountLockedChars () > 0) {
-			i = true;
+			shown = true;
 			goContainerGM.SetActive(true);
 
 			buttonManager.gameObject.GetComponent<SoftShake>().enabled = true;
@@ -193,7 +193,7 @@ public class RandomUnlockCharacterManager : MonoBehaviour {
 		} else {
 		}
 		
-		return i;
+		return shown;
 	}
 
 	public void hideGMScreen(){

@@ -247,9 +247,9 @@ public class ShareRewardManager : MonoBehaviour {
 
         
         
-        bool b = GameManager.instance.randomUnlockManager.ShownewObjectAvailableGameOverScreen ();
+        bool hasgift = GameManager.instance.randomUnlockManager.ShownewObjectAvailableGameOverScreen ();
 
-        if (b) {       
+        if (hasgift) {       
             HideShareReward ();          
         } else {
 
