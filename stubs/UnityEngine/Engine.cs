@@ -51,7 +51,7 @@ namespace UnityEngine
 		public static void Seed(int seed) { Random.InitState(seed); }
 		public static void SetScreen(int width, int height, float dpi) { Screen.width = width; Screen.height = height; Screen.dpi = dpi; }
 		public static void SetMouse(Vector3 screenPos, bool held) { Input.mousePosition = screenPos; Input.mouseHeld = held; }
-		public static void SetKeys(params KeyCode[] held) { Input.keysHeld = new HashSet<KeyCode>(held); }
+		public static void SetKeys(params KeyCode[] held) { Input.keysHeld = new HashSet<KeyCode>(held); Input.keysWereHeld.IntersectWith(held); }
 		public static void SetTouchCount(int n) { Input.touchCount = n; }
 		public static void Quit() { PlayerPrefs.Save(); }
 

@@ -43,7 +43,7 @@ public class IntroTests
 	}
 
 	[Fact]
-	public void FourTouchesGive500CoinsAndUnlockCharacters3To26Once()
+	public void FourTouchesOnceAndEachSpaceSPressGive500CoinsAndUnlockCharacters3To26()
 	{
 		using (var t = Returning())
 		{
@@ -57,6 +57,9 @@ public class IntroTests
 			Assert.False(t.Game.slideChars.getItemInfo(27).unlock);
 			t.Run("touches 5");
 			Assert.Equal(500, t.Game.currencyManager.getCoins());
+			// S released between two key commands: Space+S is a new press.
+			t.Run("key s", "key space s");
+			Assert.Equal(1000, t.Game.currencyManager.getCoins());
 		}
 	}
 
